@@ -88,8 +88,11 @@ public class GameTests {
 		Assert.Equal ("6", text (chest2));
 		Assert.Equal ("5", text (chest3));
 		Assert.Null (Engine.requestedLevel);
-		drop (script.coin4, chest2);
-		Assert.Equal ("ReplayScene", Engine.requestedLevel);
+		foreach ((GameObject coin, GameObject chest) in new[] { (script.coin4, chest2), (script.coin5, chest2), (script.coin3, chest3) }) {
+			Engine.requestedLevel = null;
+			drop (coin, chest);
+			Assert.Equal ("ReplayScene", Engine.requestedLevel);
+		}
 	}
 
 	[Fact]
