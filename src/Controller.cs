@@ -485,11 +485,11 @@ public class Controller : MonoBehaviour {
 				temp.transform.position = left;
 				
 				
-				temp = Instantiate(coin5)as GameObject;
+				temp = Instantiate(coin4)as GameObject;
 				temp.transform.position = mid;
 				
 				
-				temp = Instantiate(coin4)as GameObject;
+				temp = Instantiate(coin5)as GameObject;
 				temp.transform.position = right;
 				
 				break;
@@ -511,15 +511,15 @@ public class Controller : MonoBehaviour {
 				
 			case 6:
 				
-				temp = Instantiate(coin4)as GameObject;
+				temp = Instantiate(coin5)as GameObject;
 				temp.transform.position = left;
 				
 				
-				temp = Instantiate(coin3)as GameObject;
+				temp = Instantiate(coin4)as GameObject;
 				temp.transform.position = mid;
 				
 				
-				temp = Instantiate(coin5)as GameObject;
+				temp = Instantiate(coin3)as GameObject;
 				temp.transform.position = right;
 				
 				break;

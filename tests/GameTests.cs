@@ -102,6 +102,13 @@ public class GameTests {
 		Assert.Equal (new[] { -3.3f, 0f, 3.3f }, coins ().Select (c => c.transform.position.x));
 		Assert.All (coins (), c => Assert.Equal (5f, c.transform.position.y));
 		Assert.Equal (new[] { 3, 4, 5 }, coins ().Select (c => c.GetComponent<CoinScript> ().value).OrderBy (v => v));
+		var orders = new System.Collections.Generic.HashSet<string> ();
+		for (int i = 0; i < 300; i++) {
+			Engine.Load (Program.layOut ()[0]);
+			Engine.Step ();
+			orders.Add (string.Concat (coins ().Select (c => c.GetComponent<CoinScript> ().value)));
+		}
+		Assert.Equal (6, orders.Count);
 	}
 
 	[Fact]
