@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -102,7 +103,7 @@ public class GameTests {
 		Assert.Equal (new[] { -3.3f, 0f, 3.3f }, coins ().Select (c => c.transform.position.x));
 		Assert.All (coins (), c => Assert.Equal (5f, c.transform.position.y));
 		Assert.Equal (new[] { 3, 4, 5 }, coins ().Select (c => c.GetComponent<CoinScript> ().value).OrderBy (v => v));
-		var orders = new System.Collections.Generic.HashSet<string> ();
+		HashSet<string> orders = new HashSet<string> ();
 		for (int i = 0; i < 300; i++) {
 			Engine.Load (Program.layOut ()[0]);
 			Engine.Step ();
