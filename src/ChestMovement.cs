@@ -5,7 +5,7 @@ public class ChestMovement : MonoBehaviour {
 	/// <summary>
 	/// Lane index: -1 left, 0 middle, 1 right; touches and keys never push it past either edge.
 	/// </summary>
-	private int isMiddle;
+	private int lane;
 	private int shiftAmount;
 	private int counter;
 	private float speed;
@@ -16,7 +16,7 @@ public class ChestMovement : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		shiftAmount = 10;
-		isMiddle = 0;
+		lane = 0;
 		counter = 0;
 		speed = 30f;
 		toTheLeft = false;
@@ -35,12 +35,12 @@ public class ChestMovement : MonoBehaviour {
 			if(position < Screen.width/2)
 			{
 				// A slide must finish before the opposite direction can start.
-				if(!toTheRight && isMiddle > -1)
+				if(!toTheRight && lane > -1)
 					toTheLeft = true;
 			}
 			else
 			{
-				if(!toTheLeft && isMiddle < 1)
+				if(!toTheLeft && lane < 1)
 				toTheRight = true;
 			}
 		}
@@ -48,10 +48,10 @@ public class ChestMovement : MonoBehaviour {
 
 		void keyboard(){
 
-		if (Input.GetKey (KeyCode.LeftArrow) && !toTheRight && isMiddle > -1) {
+		if (Input.GetKey (KeyCode.LeftArrow) && !toTheRight && lane > -1) {
 			toTheLeft = true;
 		}
-		if (Input.GetKey (KeyCode.RightArrow) && !toTheLeft && isMiddle < 1) {
+		if (Input.GetKey (KeyCode.RightArrow) && !toTheLeft && lane < 1) {
 			toTheRight = true;
 		}
 
@@ -86,7 +86,7 @@ public class ChestMovement : MonoBehaviour {
 			speed = 30f;
 			counter = 0;
 			toTheLeft = false;
-			isMiddle--;
+			lane--;
 		}
 		
 	}
@@ -104,7 +104,7 @@ public class ChestMovement : MonoBehaviour {
 			speed = 30f;
 			counter = 0;
 			toTheRight = false;
-			isMiddle++;
+			lane++;
 		}
 	
 	}
