@@ -30,8 +30,8 @@ public class Controller : MonoBehaviour {
 
 	private int score;
 	private int highScore;
-	private GameObject temp1;
-	private GameObject temp2;
+	private GameObject arrow1;
+	private GameObject arrow2;
 	private bool changeTime;
 
 	private bool lastCoin3;
@@ -77,8 +77,8 @@ public class Controller : MonoBehaviour {
 		// Reads 0 when no high score has been saved yet.
 		highScore = PlayerPrefs.GetInt ("High Score");
 		Debug.Log(""+highScore);
-		temp1 = null;
-		temp2 = null;
+		arrow1 = null;
+		arrow2 = null;
 		secim = Random.Range (1, 4);
 		changeTimeCounter = 0;
 		decideChange = Random.Range (15, 25);
@@ -127,7 +127,7 @@ public class Controller : MonoBehaviour {
 		
 		// Arrows track the two chests each frame since they may still be sliding; destroyed arrows
 		// compare equal to null, which ends the tracking.
-		if(temp1 != null && temp2 != null){
+		if(arrow1 != null && arrow2 != null){
 			
 			// 1 pairs chests 1 and 2, 2 pairs 1 and 3, 3 pairs 2 and 3, the same mapping as in
 			// checkChestChanging and change.
@@ -137,28 +137,28 @@ public class Controller : MonoBehaviour {
 					
 					Vector3 pos = chest1.transform.position;
 						pos.y = pos.y + 3;
-					temp1.transform.position = pos;
+					arrow1.transform.position = pos;
 					pos = chest2.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					break;
 				case 2 :
 					
 					pos = chest1.transform.position;
 					pos.y = pos.y + 3;
-					temp1.transform.position = pos;
+					arrow1.transform.position = pos;
 					pos = chest3.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					break;
 				case 3 :
 					
 					pos = chest2.transform.position;
 					pos.y = pos.y + 3;
-					temp1.transform.position = pos;
+					arrow1.transform.position = pos;
 					pos = chest3.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					break;
 				
 			}
@@ -217,43 +217,43 @@ public class Controller : MonoBehaviour {
 					
 				case 1 :
 					
-					temp1 = Instantiate(arrow) as GameObject;
+					arrow1 = Instantiate(arrow) as GameObject;
 					Vector3 pos = chest1.transform.position;
 						pos.y = pos.y + 3;
-						temp1.transform.position = pos;
+						arrow1.transform.position = pos;
 				
-					temp2 = Instantiate(arrow) as GameObject;
+					arrow2 = Instantiate(arrow) as GameObject;
 					pos = chest2.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					
 					
 					break;
 				case 2 :
 					
-					temp1 = Instantiate(arrow) as GameObject;
+					arrow1 = Instantiate(arrow) as GameObject;
 					pos = chest1.transform.position;
 					pos.y = pos.y + 3;
-					temp1.transform.position = pos;
+					arrow1.transform.position = pos;
 					
-					temp2 = Instantiate(arrow) as GameObject;
+					arrow2 = Instantiate(arrow) as GameObject;
 					pos = chest3.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					
 					
 					break;
 				case 3 :
 					
-					temp1 = Instantiate(arrow) as GameObject;
+					arrow1 = Instantiate(arrow) as GameObject;
 					pos = chest2.transform.position;
 					pos.y = pos.y + 3;
-					temp1.transform.position = pos;
+					arrow1.transform.position = pos;
 					
-					temp2 = Instantiate(arrow) as GameObject;
+					arrow2 = Instantiate(arrow) as GameObject;
 					pos = chest3.transform.position;
 					pos.y = pos.y + 3;
-					temp2.transform.position =pos;
+					arrow2.transform.position =pos;
 					
 					
 					break;
