@@ -167,8 +167,6 @@ public class Controller : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		GUIStyle e = new GUIStyle ();
-		e.fontSize = 40;
 			GUI.color = Color.green;
 			GUI.skin.label.fontSize = 45;
 
